@@ -47,6 +47,7 @@ namespace SendTCP
 		private System.Windows.Forms.TextBox txtMsg;
 
 		private System.Windows.Forms.Button btClear;
+		private System.Windows.Forms.Button btClearSend;
 		private System.Windows.Forms.TextBox txtSend;
 
 		private System.Windows.Forms.Button btTimerStop;
@@ -125,6 +126,7 @@ namespace SendTCP
 			this.btPollingStop = new System.Windows.Forms.Button();
 			this.txtMsg = new System.Windows.Forms.TextBox();
 			this.btClear = new System.Windows.Forms.Button();
+			this.btClearSend = new System.Windows.Forms.Button();
 			this.txtSend = new System.Windows.Forms.TextBox();
 			this.panelTimer = new System.Windows.Forms.Panel();
 			this.btTimerStop = new System.Windows.Forms.Button();
@@ -430,6 +432,16 @@ namespace SendTCP
 			this.btClear.Text = "Clear";
 			this.btClear.Click += new System.EventHandler(this.btClear_Click);
 			// 
+			// btClearSend
+			// 
+			this.btClearSend.Font = new System.Drawing.Font("Tahoma", 8F);
+			this.btClearSend.Location = new System.Drawing.Point(248, 379);
+			this.btClearSend.Name = "btClearSend";
+			this.btClearSend.Size = new System.Drawing.Size(55, 22);
+			this.btClearSend.TabIndex = 27;
+			this.btClearSend.Text = "Clear";
+			this.btClearSend.Click += new System.EventHandler(this.btClearSend_Click);
+			// 
 			// txtSend
 			// 
 			this.txtSend.Font = new System.Drawing.Font("Arial", 8F);
@@ -439,6 +451,7 @@ namespace SendTCP
 			this.txtSend.ScrollBars = System.Windows.Forms.ScrollBars.Both;
 			this.txtSend.Size = new System.Drawing.Size(297, 182);
 			this.txtSend.TabIndex = 25;
+			this.txtSend.TextChanged += new System.EventHandler(this.txtSend_TextChanged);
 			// 
 			// panelTimer
 			// 
@@ -582,6 +595,7 @@ namespace SendTCP
 			this.txtReceive.ScrollBars = System.Windows.Forms.ScrollBars.Both;
 			this.txtReceive.Size = new System.Drawing.Size(300, 182);
 			this.txtReceive.TabIndex = 26;
+			this.txtReceive.TextChanged += new System.EventHandler(this.txtReceive_TextChanged);
 			// 
 			// labStatus
 			// 
@@ -672,6 +686,7 @@ namespace SendTCP
 			this.Controls.Add(this.labStartTime);
 			this.Controls.Add(this.panelDataMode);
 			this.Controls.Add(this.btClear);
+			this.Controls.Add(this.btClearSend);
 			this.Controls.Add(this.txtSend);
 			this.Controls.Add(this.panelTimer);
 			this.Controls.Add(this.panelEndChar);
@@ -785,9 +800,9 @@ namespace SendTCP
 
 		private void btSetTimer_Click(object sender, System.EventArgs e)
 		{
-			// Int16.Parse accepts at most 32767 ms; a larger or non-numeric value throws, and
-			// nothing here catches it.
-			timerSend.Interval = Int16.Parse(txtTimeInterval.Text);
+			// Parsed as the Int32 the timer takes; a non-numeric value throws, and nothing here
+			// catches it.
+			timerSend.Interval = Int32.Parse(txtTimeInterval.Text);
 		}
 
 		private void btPolling_Click(object sender, System.EventArgs e)
@@ -823,7 +838,8 @@ namespace SendTCP
 
 		private void PollingSendData(object s, System.EventArgs e)
 		{
-			// Runs on the UI thread via BeginInvoke. Only btPollingStop_Click clears bPolling.
+			// Runs on the UI thread via BeginInvoke. Only btPollingStop_Click clears bPolling, and
+			// DoEvents at the end of each pass is what lets that click run.
 			while(bPolling)
 			{
 				System.Diagnostics.Debug.WriteLine("Polling");
@@ -836,6 +852,7 @@ namespace SendTCP
 					SendByteTCP(bCmd,sCmd);
 				else 
 					SendStringTCP(sCmd);//Send in ASCII string if ASCII is checked
+				System.Windows.Forms.Application.DoEvents();
 			}
 		}
 
@@ -877,9 +894,6 @@ namespace SendTCP
 			catch(Exception ex)
 			{
 				System.Console.WriteLine(ex.ToString());
-			}
-			finally
-			{
 				winconClient.Close();
 				System.Console.WriteLine("Port closed.");
 			}
@@ -1145,10 +1159,6 @@ namespace SendTCP
 						// Printed on every pass that finds nothing waiting to be read.
 						System.Console.WriteLine("Sorry.  You cannot read from this NetworkStream.");
 					}
-					// Pumps pending window messages. Without it, no other handler, including the
-					// send timer, could run while this loop is active.
-					System.Windows.Forms.Application.DoEvents(); 
-					  
 				}
 				catch (Exception er)
 				{
@@ -1156,6 +1166,9 @@ namespace SendTCP
 					// pass tries again.
 					System.Console.WriteLine(er.ToString());
 				}
+				// Pumps pending window messages on every pass, after an exception too. Without it,
+				// no other handler, including the send timer, could run while this loop is active.
+				System.Windows.Forms.Application.DoEvents(); 
 			}
 			while(this.Visible);  
 		}
