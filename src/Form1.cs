@@ -87,6 +87,10 @@ namespace SendTCP
 			{
 				components.Dispose();
 			}
+			if( disposing && winconClient != null )
+			{
+				winconClient.Close();
+			}
 			base.Dispose( disposing );
 		}
 
@@ -838,8 +842,8 @@ namespace SendTCP
 
 		private void PollingSendData(object s, System.EventArgs e)
 		{
-			// Runs on the UI thread via BeginInvoke. Only btPollingStop_Click clears bPolling, and
-			// DoEvents at the end of each pass is what lets that click run.
+			// Runs on the UI thread via BeginInvoke. btPollingStop_Click, or a failed send, clears
+			// bPolling, and DoEvents at the end of each pass is what lets that click run.
 			while(bPolling)
 			{
 				System.Diagnostics.Debug.WriteLine("Polling");
@@ -872,8 +876,9 @@ namespace SendTCP
 
 		/// <summary>
 		/// Connects to txtIP and txtPort, then queues AddReceive with BeginInvoke so the receive
-		/// loop starts on the UI thread once this handler returns. A malformed address makes
-		/// IPAddress.Parse throw before the try block.
+		/// loop starts on the UI thread once this handler returns. If connecting fails, the buttons
+		/// stay as they were and no loop starts. A malformed address makes IPAddress.Parse throw
+		/// before the try block.
 		/// </summary>
 		private void btOpen_Click(object sender, System.EventArgs e)
 		{
@@ -896,6 +901,7 @@ namespace SendTCP
 				System.Console.WriteLine(ex.ToString());
 				winconClient.Close();
 				System.Console.WriteLine("Port closed.");
+				return;
 			}
 
 			//-----------------------------------
@@ -1044,11 +1050,12 @@ namespace SendTCP
 			{
 				System.Console.WriteLine(ex.ToString());
 				// After any write failure the connection is closed and the buttons return to the
-				// disconnected state. The timer is stopped so ticks do not keep writing to a
-				// closed stream.
+				// disconnected state. The timer and polling are stopped so they do not keep writing
+				// to a closed stream.
 				winconNetStream.Close();
 				winconClient.Close();
 				timerSend.Enabled = false;
+				bPolling = false;
 				btOpen.Enabled = true;
 				btClose.Enabled = false;
 				btSend.Enabled = false;
@@ -1084,6 +1091,7 @@ namespace SendTCP
 				winconNetStream.Close();
 				winconClient.Close();
 				timerSend.Enabled = false;
+				bPolling = false;
 				btOpen.Enabled = true;
 				btClose.Enabled = false;
 				btSend.Enabled = false;
@@ -1108,8 +1116,8 @@ namespace SendTCP
 			byte[] bTmpData;
 			Int32  bytes;
 			string sReceivingData;
-			// This loop holds the UI thread until the form is no longer Visible. DoEvents below is
-			// the only thing that lets button clicks and timer ticks run meanwhile.
+			// This loop holds the UI thread until the form is no longer Visible or a read fails.
+			// DoEvents below is the only thing that lets button clicks and timer ticks run meanwhile.
 			do
 			{
 				
@@ -1162,12 +1170,13 @@ namespace SendTCP
 				}
 				catch (Exception er)
 				{
-					// Exceptions are only logged, so a failed read does not end the loop; the next
-					// pass tries again.
+					// A closed or broken stream throws on every pass, so the loop ends here; the
+					// next Open starts a new one.
 					System.Console.WriteLine(er.ToString());
+					return;
 				}
-				// Pumps pending window messages on every pass, after an exception too. Without it,
-				// no other handler, including the send timer, could run while this loop is active.
+				// Pumps pending window messages on every pass. Without it, no other handler,
+				// including the send timer, could run while this loop is active.
 				System.Windows.Forms.Application.DoEvents(); 
 			}
 			while(this.Visible);  

@@ -22,6 +22,7 @@ namespace SendTCP.Tests
 				peer.ReceiveTimeout = 5000;
 				Assert.Equal(0, peer.GetStream().Read(new byte[1], 0, 1));
 				Assert.True(form.Enabled("btOpen"));
+				form.AssertLoopsStopped();
 
 				form.Open();
 				Assert.True(form.Enabled("btClose"));
@@ -40,8 +41,10 @@ namespace SendTCP.Tests
 
 				form.Connect(port);
 				Assert.False(form.Enabled("btClose"));
-				Thread.Sleep(200);
+				form.AssertLoopsStopped();
 				Assert.True(form.Enabled("btOpen"));
+				foreach (string button in new[] { "btSend", "btPolling", "btTimerStart" })
+					Assert.False(form.Enabled(button), button);
 			}
 		}
 
@@ -163,6 +166,14 @@ namespace SendTCP.Tests
 				Assert.True(form.Enabled("btOpen"));
 				Assert.False(form.Enabled("btClose"));
 				Assert.False(form.Enabled("btSend"));
+
+				peer = form.Open();
+				form.Click("btPolling");
+				FormDriver.Read(peer, 6);
+				peer.Client.LingerState = new LingerOption(true, 0);
+				peer.Close();
+				FormDriver.WaitFor(() => form.Enabled("btOpen"), "the polling send to fail");
+				form.AssertLoopsStopped();
 			}
 		}
 

@@ -20,10 +20,11 @@ namespace SendTCP.Tests
 	{
 		public readonly Form1 Form = new Form1();
 		public readonly TcpListener Listener = new TcpListener(IPAddress.Loopback, 0);
+		readonly LineCounter log = new LineCounter();
 
 		public FormDriver()
 		{
-			Console.SetOut(TextWriter.Null);
+			Console.SetOut(log);
 			Listener.Start();
 			var loaded = new ManualResetEventSlim();
 			Form.Shown += delegate { loaded.Set(); };
@@ -78,6 +79,18 @@ namespace SendTCP.Tests
 			return accept.Result;
 		}
 
+		/// <summary>
+		/// The receive loop logs a line every pass, and so does a polling loop that fails to send:
+		/// asserts that no line comes any more.
+		/// </summary>
+		public void AssertLoopsStopped()
+		{
+			Thread.Sleep(200);
+			int lines = log.Lines;
+			Thread.Sleep(300);
+			Assert.Equal(lines, log.Lines);
+		}
+
 		public static void WaitFor(Func<bool> condition, string what)
 		{
 			var sw = Stopwatch.StartNew();
@@ -110,6 +123,14 @@ namespace SendTCP.Tests
 		{
 			try { Form.BeginInvoke(new MethodInvoker(Form.Close)); } catch (InvalidOperationException) { }
 			Listener.Stop();
+		}
+
+		/// <summary>Counts the program's console lines and keeps none of them.</summary>
+		sealed class LineCounter : TextWriter
+		{
+			public volatile int Lines;
+			public override Encoding Encoding { get { return Encoding.ASCII; } }
+			public override void WriteLine(string value) { Lines++; }
 		}
 	}
 }
