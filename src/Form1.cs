@@ -1167,6 +1167,10 @@ namespace SendTCP
 						// Printed on every pass that finds nothing waiting to be read.
 						System.Console.WriteLine("Sorry.  You cannot read from this NetworkStream.");
 					}
+					// Pumps pending window messages. Without it, no other handler, including the
+					// send timer, could run while this loop is active.
+					System.Windows.Forms.Application.DoEvents(); 
+					  
 				}
 				catch (Exception er)
 				{
@@ -1175,9 +1179,6 @@ namespace SendTCP
 					System.Console.WriteLine(er.ToString());
 					return;
 				}
-				// Pumps pending window messages on every pass. Without it, no other handler,
-				// including the send timer, could run while this loop is active.
-				System.Windows.Forms.Application.DoEvents(); 
 			}
 			while(this.Visible);  
 		}
