@@ -61,7 +61,7 @@ namespace SendTCP
 		private System.Windows.Forms.RadioButton rbCR;
 		private System.Windows.Forms.RadioButton rbLFCR;
 		private System.Windows.Forms.RadioButton rbNone;
-		private System.Windows.Forms.Label label2;
+		private System.Windows.Forms.Label labEndChar;
 
 		private System.Windows.Forms.TextBox txtReceive;
 		private System.Windows.Forms.Label labStatus;
@@ -144,7 +144,7 @@ namespace SendTCP
 			this.rbCR = new System.Windows.Forms.RadioButton();
 			this.rbLFCR = new System.Windows.Forms.RadioButton();
 			this.rbNone = new System.Windows.Forms.RadioButton();
-			this.label2 = new System.Windows.Forms.Label();
+			this.labEndChar = new System.Windows.Forms.Label();
 			this.txtReceive = new System.Windows.Forms.TextBox();
 			this.labStatus = new System.Windows.Forms.Label();
 			this.txtIP = new System.Windows.Forms.TextBox();
@@ -525,7 +525,7 @@ namespace SendTCP
 			this.panelEndChar.Controls.Add(this.rbCR);
 			this.panelEndChar.Controls.Add(this.rbLFCR);
 			this.panelEndChar.Controls.Add(this.rbNone);
-			this.panelEndChar.Controls.Add(this.label2);
+			this.panelEndChar.Controls.Add(this.labEndChar);
 			this.panelEndChar.Location = new System.Drawing.Point(6, 48);
 			this.panelEndChar.Name = "panelEndChar";
 			this.panelEndChar.Size = new System.Drawing.Size(395, 31);
@@ -581,14 +581,14 @@ namespace SendTCP
 			this.rbNone.Text = "None";
 			this.rbNone.CheckedChanged += new System.EventHandler(this.rbNone_CheckedChanged);
 			// 
-			// label2
+			// labEndChar
 			// 
-			this.label2.Font = new System.Drawing.Font("Arial", 8F);
-			this.label2.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(192)));
-			this.label2.Location = new System.Drawing.Point(8, 5);
-			this.label2.Name = "label2";
-			this.label2.Size = new System.Drawing.Size(106, 21);
-			this.label2.Text = "End string with";
+			this.labEndChar.Font = new System.Drawing.Font("Arial", 8F);
+			this.labEndChar.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(192)));
+			this.labEndChar.Location = new System.Drawing.Point(8, 5);
+			this.labEndChar.Name = "labEndChar";
+			this.labEndChar.Size = new System.Drawing.Size(106, 21);
+			this.labEndChar.Text = "End string with";
 			// 
 			// txtReceive
 			// 
