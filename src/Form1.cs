@@ -162,7 +162,7 @@ namespace SendTCP
 			// 
 			// panelAnalysis
 			// 
-			this.panelAnalysis.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(192)), ((System.Byte)(224)), ((System.Byte)(255)));
+			this.panelAnalysis.BackColor = System.Drawing.Color.FromArgb(192, 224, 255);
 			this.panelAnalysis.Controls.Add(this.btClearAnalysis);
 			this.panelAnalysis.Controls.Add(this.txtRevTotalPacket);
 			this.panelAnalysis.Controls.Add(this.txtRevTotal);
@@ -249,7 +249,7 @@ namespace SendTCP
 			// labRevTotalPacket
 			// 
 			this.labRevTotalPacket.Font = new System.Drawing.Font("Arial", 8F);
-			this.labRevTotalPacket.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(192)));
+			this.labRevTotalPacket.ForeColor = System.Drawing.Color.FromArgb(0, 0, 192);
 			this.labRevTotalPacket.Location = new System.Drawing.Point(193, 61);
 			this.labRevTotalPacket.Name = "labRevTotalPacket";
 			this.labRevTotalPacket.Size = new System.Drawing.Size(140, 12);
@@ -258,7 +258,7 @@ namespace SendTCP
 			// labRevTotal
 			// 
 			this.labRevTotal.Font = new System.Drawing.Font("Arial", 8F);
-			this.labRevTotal.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(192)));
+			this.labRevTotal.ForeColor = System.Drawing.Color.FromArgb(0, 0, 192);
 			this.labRevTotal.Location = new System.Drawing.Point(192, 39);
 			this.labRevTotal.Name = "labRevTotal";
 			this.labRevTotal.Size = new System.Drawing.Size(140, 12);
@@ -267,7 +267,7 @@ namespace SendTCP
 			// labRevSize
 			// 
 			this.labRevSize.Font = new System.Drawing.Font("Arial", 8F);
-			this.labRevSize.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(192)));
+			this.labRevSize.ForeColor = System.Drawing.Color.FromArgb(0, 0, 192);
 			this.labRevSize.Location = new System.Drawing.Point(192, 17);
 			this.labRevSize.Name = "labRevSize";
 			this.labRevSize.Size = new System.Drawing.Size(140, 12);
@@ -276,7 +276,7 @@ namespace SendTCP
 			// labReceive
 			// 
 			this.labReceive.Font = new System.Drawing.Font("Arial", 8F);
-			this.labReceive.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(192)));
+			this.labReceive.ForeColor = System.Drawing.Color.FromArgb(0, 0, 192);
 			this.labReceive.Location = new System.Drawing.Point(192, 2);
 			this.labReceive.Name = "labReceive";
 			this.labReceive.Size = new System.Drawing.Size(62, 12);
@@ -285,7 +285,7 @@ namespace SendTCP
 			// labCmdTotalPacket
 			// 
 			this.labCmdTotalPacket.Font = new System.Drawing.Font("Arial", 8F);
-			this.labCmdTotalPacket.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(192)));
+			this.labCmdTotalPacket.ForeColor = System.Drawing.Color.FromArgb(0, 0, 192);
 			this.labCmdTotalPacket.Location = new System.Drawing.Point(3, 61);
 			this.labCmdTotalPacket.Name = "labCmdTotalPacket";
 			this.labCmdTotalPacket.Size = new System.Drawing.Size(140, 12);
@@ -294,7 +294,7 @@ namespace SendTCP
 			// labCmdTotal
 			// 
 			this.labCmdTotal.Font = new System.Drawing.Font("Arial", 8F);
-			this.labCmdTotal.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(192)));
+			this.labCmdTotal.ForeColor = System.Drawing.Color.FromArgb(0, 0, 192);
 			this.labCmdTotal.Location = new System.Drawing.Point(2, 39);
 			this.labCmdTotal.Name = "labCmdTotal";
 			this.labCmdTotal.Size = new System.Drawing.Size(140, 12);
@@ -303,7 +303,7 @@ namespace SendTCP
 			// labCmdSize
 			// 
 			this.labCmdSize.Font = new System.Drawing.Font("Arial", 8F);
-			this.labCmdSize.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(192)));
+			this.labCmdSize.ForeColor = System.Drawing.Color.FromArgb(0, 0, 192);
 			this.labCmdSize.Location = new System.Drawing.Point(2, 17);
 			this.labCmdSize.Name = "labCmdSize";
 			this.labCmdSize.Size = new System.Drawing.Size(140, 12);
@@ -312,7 +312,7 @@ namespace SendTCP
 			// labCommand
 			// 
 			this.labCommand.Font = new System.Drawing.Font("Arial", 8F);
-			this.labCommand.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(192)));
+			this.labCommand.ForeColor = System.Drawing.Color.FromArgb(0, 0, 192);
 			this.labCommand.Location = new System.Drawing.Point(2, 2);
 			this.labCommand.Name = "labCommand";
 			this.labCommand.Size = new System.Drawing.Size(62, 12);
@@ -512,7 +512,7 @@ namespace SendTCP
 			// labAutoSend
 			// 
 			this.labAutoSend.Font = new System.Drawing.Font("Arial", 8F);
-			this.labAutoSend.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(192)));
+			this.labAutoSend.ForeColor = System.Drawing.Color.FromArgb(0, 0, 192);
 			this.labAutoSend.Location = new System.Drawing.Point(16, 3);
 			this.labAutoSend.Name = "labAutoSend";
 			this.labAutoSend.Size = new System.Drawing.Size(125, 21);
@@ -584,7 +584,7 @@ namespace SendTCP
 			// labEndChar
 			// 
 			this.labEndChar.Font = new System.Drawing.Font("Arial", 8F);
-			this.labEndChar.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(192)));
+			this.labEndChar.ForeColor = System.Drawing.Color.FromArgb(0, 0, 192);
 			this.labEndChar.Location = new System.Drawing.Point(8, 5);
 			this.labEndChar.Name = "labEndChar";
 			this.labEndChar.Size = new System.Drawing.Size(106, 21);
@@ -1196,7 +1196,7 @@ namespace SendTCP
 			// non-hex pair throws a FormatException.
 			byte[] buffer = new byte[s.Length / 2];
 			for (int i = 0; i < s.Length; i += 2)
-				buffer[i/2] = (byte)Convert.ToByte(s.Substring(i, 2), 16);
+				buffer[i/2] = Convert.ToByte(s.Substring(i, 2), 16);
 			return buffer;
 		}
 
