@@ -978,7 +978,7 @@ namespace SendTCP
 		private void txtSend_TextChanged(object sender, System.EventArgs e)
 		{
 			//if send text box is full, to clear its content.
-			if(txtSend.Text.Length>3000L)
+			if(txtSend.Text.Length>3000)
 				txtSend.Text="";
 		}
 		private void txtReceive_TextChanged(object sender, System.EventArgs e)
